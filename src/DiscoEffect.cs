@@ -43,7 +43,7 @@ public class DiscoEffect : MonoBehaviour {
 		
 	}
 	
-	public virtual void  Main (){
+	public virtual void  Awake (){
 		// Re-rolls the scales every 0.1 seconds, starting 0.1 seconds after this is called.
 		InvokeRepeating("Disco", 0.1f, 0.1f);
 	}

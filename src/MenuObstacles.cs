@@ -24,7 +24,7 @@ public class MenuObstacles : MonoBehaviour {
 	Instantiate(obs, new Vector3(Random.Range(-8, 8), height, 0), Quaternion.identity);
 	}
 	
-	public virtual void  Main (){
+	public virtual void  Awake (){
 		// First spawn after 1 second, then one every timedelay seconds.
 		InvokeRepeating("Spawner", 1, timedelay);
 	}

@@ -30,7 +30,7 @@ public class ObstacleSpawner : MonoBehaviour {
 	
 	}
 	
-	public virtual void  Main (){
+	public virtual void  Awake (){
 		InvokeRepeating("Spawner", 1, timedelay);
 	}
 }
