@@ -113,7 +113,7 @@ public static class Host {
 	}
 
 	static void Game() {
-		Camera();
+		Camera().AddComponent<AnalyticsScript>();
 		var player = Make("player", -5, 0, 0, "Player");
 		player.AddComponent<Rigidbody>();
 		var control = player.AddComponent<PlayerControl>();
@@ -144,8 +144,11 @@ public static class Host {
 		tutorial.overspeed = 20;
 		tutorial.pt = Make("pointer", 2, -8);
 		control.controllerFacebook = Make("controllerFacebook", 0, 0);
+		control.controllerFacebook.AddComponent<ShareScript>().shareAddress = "https://www.facebook.com/sharer/sharer.php?quote=";
 		control.controllerTwitter = Make("controllerTwitter", 0, 0);
+		control.controllerTwitter.AddComponent<ShareScript>().shareAddress = "https://twitter.com/intent/tweet?text=";
 		control.ad = Make("ad", 0, 0);
+		control.ad.AddComponent<AdScript>();
 		Make("ground", 0, -2, 0, "ground").transform.localScale = new Vector3(40, 1, 1);
 		Make("CompleteOne", -10, 0).AddComponent<Collider>();
 		var obstacle = new GameObject("obstacle", true);

@@ -67,6 +67,8 @@ public static class Application {
 	public static string loadedLevelName { get; internal set; }
 	internal static string next;
 	public static void LoadLevel(string name) => next = name;
+	// There is no browser here: the address is printed.
+	public static void OpenURL(string url) => Console.WriteLine("open " + url);
 }
 
 public class Object {

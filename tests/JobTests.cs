@@ -194,6 +194,28 @@ public class JobTests {
 	}
 
 	[Fact]
+	public void ShareSendsTheLastScoreToEachService() {
+		PlayerPrefs.SetInt("High", 5);
+		Engine.Load("game");
+		Play("wait 1.02\nleave obstacle(Clone) CompleteOne\nmove player -5 -4\nwait 3\ndown facebookShare");
+		Assert.Equal(new Vector3(0.8f, 0.8f, 1), Scale("facebookShare"));
+		Assert.Contains("open https://www.facebook.com/sharer/sharer.php?quote=I%20scored%201%20", Play("up facebookShare"));
+		Assert.Equal(new Vector3(1, 1, 1), Scale("facebookShare"));
+		Play("down tweetShare");
+		Assert.Equal(new Vector3(0.8f, 0.8f, 1), Scale("tweetShare"));
+		Assert.Contains("open https://twitter.com/intent/tweet?text=I%20scored%201%20", Play("up tweetShare"));
+	}
+
+	[Fact]
+	public void AdAndAnalyticsOnceAGame() {
+		Engine.Load("game");
+		string printed = Play("wait 1.02\ntouch obstacle(Clone) player\ntouch obstacle(Clone) player\nmove player -5 -4\nwait 0.1");
+		Assert.Single(printed.Split('\n'), "ad service: interstitial ad shown");
+		Assert.Single(printed.Split('\n'), "analytics service: event gameOver sent");
+		Assert.Contains("ad service: interstitial ad shown", Play("up retryCube\nmove player -5 -4\nwait 0.1"));
+	}
+
+	[Fact]
 	public void CreditsAndBack() {
 		Engine.Load("game");
 		Play("up credits\nwait 4");
