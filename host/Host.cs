@@ -67,7 +67,7 @@ public static class Host {
 				self.Call("OnCollisionStay", collision);
 			} else {
 				self.Call("OnCollisionExit", collision);
-				if (other.GetComponent<Collider>() != null) self.Call("OnTriggerExit", other.GetComponent<Collider>());
+				if (other.GetComponent<Collider>() is Collider trigger) self.Call("OnTriggerExit", trigger);
 			}
 		}
 		Engine.Step();

@@ -121,7 +121,7 @@ public class JobTests {
 		Engine.Load("game");
 		string printed = Play("wait 0.1\ndown jumpCube");
 		Assert.Equal(2.5f, Scale("jumpCube").y);
-		Assert.Equal(0, GameObject.Find("player").GetComponent<Rigidbody>().velocity.y);
+		Assert.Equal(0, Player.GetComponent<Rigidbody>().velocity.y);
 		Assert.DoesNotContain("jumpSound plays", printed);
 		Play("wait 0.38");
 		Assert.Equal(2.5f, Scale("jumpCube").y);
@@ -129,12 +129,12 @@ public class JobTests {
 		Assert.Equal(3, Scale("jumpCube").y);
 
 		Assert.Contains("jumpSound plays", Play("touch player ground\ndown jumpCube"));
-		Assert.Equal(new Vector3(0, 8, 0), GameObject.Find("player").GetComponent<Rigidbody>().velocity);
+		Assert.Equal(new Vector3(0, 8, 0), Player.GetComponent<Rigidbody>().velocity);
 		Play("up jumpCube");
 		Assert.Equal(3, Scale("jumpCube").y);
 
 		Assert.DoesNotContain("jumpSound plays", Play("leave player ground\ndown jumpCube"));
-		Assert.Equal(8, GameObject.Find("player").GetComponent<Rigidbody>().velocity.y);
+		Assert.Equal(8, Player.GetComponent<Rigidbody>().velocity.y);
 	}
 
 	[Fact]
