@@ -75,8 +75,7 @@ public class PlayerControl : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  ResetButtonSize (){
 		yield return new WaitForSeconds (0.4f);
-		GameObject jc3 = null;
-		jc3 = GameObject.Find("jumpCube");
+		GameObject jc3 = GameObject.Find("jumpCube");
 		Vector3 jc3Scale = jc3.transform.localScale;
 		jc3Scale.y = 3;
 		jc3.transform.localScale = jc3Scale;
@@ -112,8 +111,7 @@ public class PlayerControl : MonoBehaviour {
 				
 				// Shrinks the button to give feedback even when a jump is refused.
 				StartCoroutine(ResetButtonSize());
-				GameObject b1 = null;
-				b1 = GameObject.Find("jumpCube");
+				GameObject b1 = GameObject.Find("jumpCube");
 				Vector3 b1Scale = b1.transform.localScale;
 				b1Scale.y = 2.5f;
 				b1.transform.localScale = b1Scale;
@@ -121,8 +119,7 @@ public class PlayerControl : MonoBehaviour {
 				
 				}
 				if(hit.collider.gameObject.name == "facebookShare"){
-				GameObject bx = null;
-				bx = GameObject.Find("facebookShare");
+				GameObject bx = GameObject.Find("facebookShare");
 				Vector3 bxScale = bx.transform.localScale;
 				bxScale.x = 0.8f;
 				bxScale.y = 0.8f;
@@ -130,8 +127,7 @@ public class PlayerControl : MonoBehaviour {
 				
 				}
 				if(hit.collider.gameObject.name == "tweetShare"){
-				GameObject bx2 = null;
-				bx2 = GameObject.Find("tweetShare");
+				GameObject bx2 = GameObject.Find("tweetShare");
 				Vector3 bx2Scale = bx2.transform.localScale;
 				bx2Scale.x = 0.8f;
 				bx2Scale.y = 0.8f;
@@ -148,15 +144,13 @@ public class PlayerControl : MonoBehaviour {
 			
 			if(Physics.Raycast(ray2, out hit2, 100)){
 				if(hit2.collider.gameObject.name == "jumpCube"){
-				GameObject b = null;
-				b = GameObject.Find("jumpCube");
+				GameObject b = GameObject.Find("jumpCube");
 				Vector3 bScale = b.transform.localScale;
 				bScale.y = 3;
 				b.transform.localScale = bScale;
 				}
 				if(hit2.collider.gameObject.name == "facebookShare"){
-				GameObject bx1 = null;
-				bx1 = GameObject.Find("facebookShare");
+				GameObject bx1 = GameObject.Find("facebookShare");
 				Vector3 bx1Scale = bx1.transform.localScale;
 				bx1Scale.x = 1;
 				bx1Scale.y = 1;
@@ -164,8 +158,7 @@ public class PlayerControl : MonoBehaviour {
 				controllerFacebook.SendMessage("PostMSG");
 				}
 				if(hit2.collider.gameObject.name == "tweetShare"){
-				GameObject bx2 = null;
-				bx2 = GameObject.Find("tweetShare");
+				GameObject bx2 = GameObject.Find("tweetShare");
 				Vector3 bx2Scale = bx2.transform.localScale;
 				bx2Scale.x = 1;
 				bx2Scale.y = 1;
