@@ -75,10 +75,10 @@ public class PlayerControl : MonoBehaviour {
 	/// </summary>
 	public virtual IEnumerator  ResetButtonSize (){
 		yield return new WaitForSeconds (0.4f);
-		GameObject jc3 = GameObject.Find("jumpCube");
-		Vector3 jc3Scale = jc3.transform.localScale;
-		jc3Scale.y = 3;
-		jc3.transform.localScale = jc3Scale;
+		GameObject jumpCube = GameObject.Find("jumpCube");
+		Vector3 jumpCubeScale = jumpCube.transform.localScale;
+		jumpCubeScale.y = 3;
+		jumpCube.transform.localScale = jumpCubeScale;
 	}
 	
 	// Update is called once per frame
@@ -111,27 +111,27 @@ public class PlayerControl : MonoBehaviour {
 				
 				// Shrinks the button to give feedback even when a jump is refused.
 				StartCoroutine(ResetButtonSize());
-				GameObject b1 = GameObject.Find("jumpCube");
-				Vector3 b1Scale = b1.transform.localScale;
-				b1Scale.y = 2.5f;
-				b1.transform.localScale = b1Scale;
+				GameObject jumpCube = GameObject.Find("jumpCube");
+				Vector3 jumpCubeScale = jumpCube.transform.localScale;
+				jumpCubeScale.y = 2.5f;
+				jumpCube.transform.localScale = jumpCubeScale;
 				
 				
 				}
 				if(hit.collider.gameObject.name == "facebookShare"){
-				GameObject bx = GameObject.Find("facebookShare");
-				Vector3 bxScale = bx.transform.localScale;
-				bxScale.x = 0.8f;
-				bxScale.y = 0.8f;
-				bx.transform.localScale = bxScale;
+				GameObject facebookShare = GameObject.Find("facebookShare");
+				Vector3 facebookShareScale = facebookShare.transform.localScale;
+				facebookShareScale.x = 0.8f;
+				facebookShareScale.y = 0.8f;
+				facebookShare.transform.localScale = facebookShareScale;
 				
 				}
 				if(hit.collider.gameObject.name == "tweetShare"){
-				GameObject bx2 = GameObject.Find("tweetShare");
-				Vector3 bx2Scale = bx2.transform.localScale;
-				bx2Scale.x = 0.8f;
-				bx2Scale.y = 0.8f;
-				bx2.transform.localScale = bx2Scale;
+				GameObject tweetShare = GameObject.Find("tweetShare");
+				Vector3 tweetShareScale = tweetShare.transform.localScale;
+				tweetShareScale.x = 0.8f;
+				tweetShareScale.y = 0.8f;
+				tweetShare.transform.localScale = tweetShareScale;
 				}
 				
 				}
@@ -144,25 +144,25 @@ public class PlayerControl : MonoBehaviour {
 			
 			if(Physics.Raycast(ray2, out hit2, 100)){
 				if(hit2.collider.gameObject.name == "jumpCube"){
-				GameObject b = GameObject.Find("jumpCube");
-				Vector3 bScale = b.transform.localScale;
-				bScale.y = 3;
-				b.transform.localScale = bScale;
+				GameObject jumpCube = GameObject.Find("jumpCube");
+				Vector3 jumpCubeScale = jumpCube.transform.localScale;
+				jumpCubeScale.y = 3;
+				jumpCube.transform.localScale = jumpCubeScale;
 				}
 				if(hit2.collider.gameObject.name == "facebookShare"){
-				GameObject bx1 = GameObject.Find("facebookShare");
-				Vector3 bx1Scale = bx1.transform.localScale;
-				bx1Scale.x = 1;
-				bx1Scale.y = 1;
-				bx1.transform.localScale = bx1Scale;
+				GameObject facebookShare = GameObject.Find("facebookShare");
+				Vector3 facebookShareScale = facebookShare.transform.localScale;
+				facebookShareScale.x = 1;
+				facebookShareScale.y = 1;
+				facebookShare.transform.localScale = facebookShareScale;
 				controllerFacebook.SendMessage("PostMSG");
 				}
 				if(hit2.collider.gameObject.name == "tweetShare"){
-				GameObject bx2 = GameObject.Find("tweetShare");
-				Vector3 bx2Scale = bx2.transform.localScale;
-				bx2Scale.x = 1;
-				bx2Scale.y = 1;
-				bx2.transform.localScale = bx2Scale;
+				GameObject tweetShare = GameObject.Find("tweetShare");
+				Vector3 tweetShareScale = tweetShare.transform.localScale;
+				tweetShareScale.x = 1;
+				tweetShareScale.y = 1;
+				tweetShare.transform.localScale = tweetShareScale;
 				controllerTwitter.SendMessage("PostMSG");
 				}
 				
