@@ -189,11 +189,10 @@ public class PlayerControl : MonoBehaviour {
 		if(!moveToCredits)
 		{
 		var step2 = camSpeed * Time.deltaTime;
-		var step3 = gespeed * Time.deltaTime;
 		if(moveCamera)
 		Camera.mainCamera.transform.position = Vector3.MoveTowards(Camera.mainCamera.transform.position, new Vector3(-30, 0, -10), step2);
 		
-		getext.transform.position = Vector3.MoveTowards(getext.transform.position, new Vector3(0, 2, 0), step3);
+		getext.transform.position = Vector3.MoveTowards(getext.transform.position, new Vector3(0, 2, 0), step);
 		}
 		}
 	
